@@ -30,6 +30,7 @@ namespace Tokiroku
         {
             this.stateLabel = new System.Windows.Forms.Label();
             this.checkButton = new System.Windows.Forms.Button();
+            this.logButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // stateLabel
@@ -48,11 +49,22 @@ namespace Tokiroku
             this.checkButton.UseVisualStyleBackColor = true;
             this.checkButton.Click += new System.EventHandler(this.checkButton_Click);
             // 
+            // logButton
+            // 
+            this.logButton.Location = new System.Drawing.Point(12, 81);
+            this.logButton.Name = "logButton";
+            this.logButton.Size = new System.Drawing.Size(127, 23);
+            this.logButton.TabIndex = 2;
+            this.logButton.Text = "ログ";
+            this.logButton.UseVisualStyleBackColor = true;
+            this.logButton.Click += new System.EventHandler(this.logButton_Click);
+            // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(284, 87);
+            this.ClientSize = new System.Drawing.Size(284, 116);
+            this.Controls.Add(this.logButton);
             this.Controls.Add(this.checkButton);
             this.Controls.Add(this.stateLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -70,5 +82,6 @@ namespace Tokiroku
 
         private System.Windows.Forms.Label stateLabel;
         private System.Windows.Forms.Button checkButton;
+        private System.Windows.Forms.Button logButton;
     }
 }

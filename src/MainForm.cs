@@ -58,6 +58,17 @@ namespace Tokiroku
         }
 
         /// <summary>
+        /// ログ画面を開く
+        /// </summary>
+        private void logButton_Click(object sender, EventArgs e)
+        {
+            using (LogForm logForm = new LogForm())
+            {
+                logForm.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
         /// 出勤中（いつから）か退勤中かと、ボタンの文字を表示する
         /// </summary>
         void ShowState()
