@@ -31,6 +31,7 @@ namespace Tokiroku
             this.stateLabel = new System.Windows.Forms.Label();
             this.checkButton = new System.Windows.Forms.Button();
             this.logButton = new System.Windows.Forms.Button();
+            this.serialButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // stateLabel
@@ -59,11 +60,22 @@ namespace Tokiroku
             this.logButton.UseVisualStyleBackColor = true;
             this.logButton.Click += new System.EventHandler(this.logButton_Click);
             // 
+            // serialButton
+            // 
+            this.serialButton.Location = new System.Drawing.Point(145, 81);
+            this.serialButton.Name = "serialButton";
+            this.serialButton.Size = new System.Drawing.Size(127, 23);
+            this.serialButton.TabIndex = 3;
+            this.serialButton.Text = "シリアル登録";
+            this.serialButton.UseVisualStyleBackColor = true;
+            this.serialButton.Click += new System.EventHandler(this.serialButton_Click);
+            // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(284, 116);
+            this.Controls.Add(this.serialButton);
             this.Controls.Add(this.logButton);
             this.Controls.Add(this.checkButton);
             this.Controls.Add(this.stateLabel);
@@ -83,5 +95,6 @@ namespace Tokiroku
         private System.Windows.Forms.Label stateLabel;
         private System.Windows.Forms.Button checkButton;
         private System.Windows.Forms.Button logButton;
+        private System.Windows.Forms.Button serialButton;
     }
 }

@@ -69,6 +69,23 @@ namespace Tokiroku
         }
 
         /// <summary>
+        /// シリアル番号を入力させ、正しければ登録する（次回の起動から有効）
+        /// </summary>
+        private void serialButton_Click(object sender, EventArgs e)
+        {
+            string serStr = Microsoft.VisualBasic.Interaction.InputBox(
+                Resources.SerialPromptString, Resources.SerialTitleString, string.Empty);
+            if (EnvClass.CheckAndSetSerNo(serStr))
+            {
+                MessageBox.Show(Resources.SerialOkString);
+            }
+            else
+            {
+                MessageBox.Show(Resources.SerialNgString);
+            }
+        }
+
+        /// <summary>
         /// 出勤中（いつから）か退勤中かと、ボタンの文字を表示する
         /// </summary>
         void ShowState()

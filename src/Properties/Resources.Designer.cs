@@ -49,5 +49,29 @@ namespace Tokiroku.Properties {
                 return ResourceManager.GetString("CheckedOutStateString");
             }
         }
+        
+        internal static string SerialTitleString {
+            get {
+                return ResourceManager.GetString("SerialTitleString");
+            }
+        }
+        
+        internal static string SerialPromptString {
+            get {
+                return ResourceManager.GetString("SerialPromptString");
+            }
+        }
+        
+        internal static string SerialOkString {
+            get {
+                return ResourceManager.GetString("SerialOkString");
+            }
+        }
+        
+        internal static string SerialNgString {
+            get {
+                return ResourceManager.GetString("SerialNgString");
+            }
+        }
     }
 }
