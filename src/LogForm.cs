@@ -105,8 +105,12 @@ namespace Tokiroku
             TimeSpan ret = new TimeSpan();
             foreach (string ymStr in inYMList)
             {
-                LogFile logFile = LogFile.CreateFromYMStr(ymStr);
-                if ((ymStr.StartsWith(inYearStr, StringComparison.Ordinal)) && (null != logFile))
+                LogFile logFile = null;
+                if (ymStr.StartsWith(inYearStr, StringComparison.Ordinal))
+                {
+                    logFile = LogFile.CreateFromYMStr(ymStr);
+                }
+                if (null != logFile)
                 {
                     TimeSpan monthSpan;
                     logFile.GetSumMonthList(out monthSpan);
