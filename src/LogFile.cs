@@ -162,7 +162,7 @@ namespace Tokiroku
                     }
                 }
 
-                catch (SecurityException ex)
+                catch (Exception ex) when (ex is SecurityException || ex is IOException || ex is UnauthorizedAccessException)
                 {
                     MessageBox.Show(ex.Message);
                     fs = null;
@@ -246,7 +246,7 @@ namespace Tokiroku
 
         /// <summary>
         /// Returns display time and check-in/out label pairs in file order, or null when the file
-        /// does not exist.
+        /// does not exist or cannot be opened.
         /// </summary>
         internal List<List<string>> GetLogList()
         {
@@ -255,8 +255,17 @@ namespace Tokiroku
             {
                 if (File.Exists(myLogFilePath))
                 {
-                    // 存在する場合ファイルを開く
-                    FileStream fs = new FileStream(myLogFilePath, FileMode.Open);
+                    // 存在する場合ファイルを開く（読むだけ）。開けなければ知らせて、ファイルが無い時と同じにする
+                    FileStream fs = null;
+                    try
+                    {
+                        fs = new FileStream(myLogFilePath, FileMode.Open, FileAccess.Read);
+                    }
+                    catch (Exception ex) when (ex is SecurityException || ex is IOException || ex is UnauthorizedAccessException)
+                    {
+                        MessageBox.Show(ex.Message);
+                    }
+                    using (fs)
                     if (null != fs)
                     {
                         // StreamReaderで1行ずつ読み込む
@@ -316,7 +325,7 @@ namespace Tokiroku
 
         /// <summary>
         /// Turns the month's log into per-day worked spans, splitting shifts at midnight. Returns
-        /// null when the file is missing.
+        /// null when the file is missing or cannot be opened.
         /// </summary>
         internal List<DayTimeSpan> GetTimeSpanList()
         {
@@ -325,8 +334,17 @@ namespace Tokiroku
             {
                 if (File.Exists(myLogFilePath))
                 {
-                    // 存在する場合ファイルを開く
-                    FileStream fs = new FileStream(myLogFilePath, FileMode.Open);
+                    // 存在する場合ファイルを開く（読むだけ）。開けなければ知らせて、ファイルが無い時と同じにする
+                    FileStream fs = null;
+                    try
+                    {
+                        fs = new FileStream(myLogFilePath, FileMode.Open, FileAccess.Read);
+                    }
+                    catch (Exception ex) when (ex is SecurityException || ex is IOException || ex is UnauthorizedAccessException)
+                    {
+                        MessageBox.Show(ex.Message);
+                    }
+                    using (fs)
                     if (null != fs)
                     {
                         // StreamReaderで1行ずつ読み込む
@@ -354,7 +372,8 @@ namespace Tokiroku
                             while ((line = sr.ReadLine()) != null)
                             {
                                 EnvClass.RegData hitData = ParseLogLineStr(line);
-                                if (hitData != null)
+                                // A line whose third field is not an inner time is skipped.
+                                if (hitData != null && null != MyDatePkg.CreateFromInnerString(hitData.prevTime))
                                 {
                                     if (isFirstItem)
                                     {

@@ -21,6 +21,8 @@ namespace Tokiroku
             WriteLog(true, "20250301220000");
             WriteLog(false, "20250302020000");
             WriteLog(false, "20250401060000");
+            // 手で直した、三つ目の欄が時刻として読めない行は集計から外れる
+            File.AppendAllText(Path.Combine(EnvClass.GetMyDataDir(), "TLOG202504.txt"), "2025/04/01 12:00:00\tLogIn:\t2025/04/01 12:00:00\n");
             WriteLog(true, "20250402090000");
             WriteLog(false, "20250402173000");
         }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,6 +41,55 @@ namespace Tokiroku
                 Assert.Equal(MyDatePkg.CreateFromInnerString(punched.prevTime).GetDisplayString(), lastRow[0]);
                 Assert.Equal(punched.isChecked ? "出勤" : "退勤", lastRow[1]);
             }
+        }
+
+        [Fact]
+        public void LogFileHeldByAnotherProgramIsReported()
+        {
+            EnvClass.RegData regData = new EnvClass.RegData();
+            regData.isChecked = true;
+            regData.prevTime = "20230501090000";
+            string path = Path.Combine(EnvClass.GetMyDataDir(), "TLOG202305.txt");
+            File.Delete(path);
+            LogFile.CheckLog(regData);
+            LogFile logFile = LogFile.CreateFromYMStr("202305");
+
+            // 出たメッセージボックスを数えて閉じる（画面が要る：xvfb-run の下で走らせる）
+            int boxCount = 0;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                if (Application.OpenForms.Count > 0)
+                {
+                    boxCount++;
+                    Application.OpenForms[0].Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                // 読むだけで開いているプログラムがあっても、ログは読める。打刻は書けないと知らせる
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    Assert.Single(logFile.GetLogList());
+                    LogFile.CheckLog(regData);
+                    Assert.Equal(1, boxCount);
+                }
+                // 誰にも開かせないプログラムがあれば、読めないと知らせてファイルが無い時と同じにする
+                using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Assert.Null(logFile.GetLogList());
+                    string sumStr;
+                    Assert.Null(logFile.GetSumMonthList(out sumStr));
+                    Assert.Equal(3, boxCount);
+                }
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            Assert.Single(logFile.GetLogList());
         }
 
         [Fact]
