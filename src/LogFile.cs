@@ -255,17 +255,8 @@ namespace Tokiroku
             {
                 if (File.Exists(myLogFilePath))
                 {
-                    // 存在する場合ファイルを開く（読むだけ）。開けなければ知らせて、ファイルが無い時と同じにする
-                    FileStream fs = null;
-                    try
-                    {
-                        fs = new FileStream(myLogFilePath, FileMode.Open, FileAccess.Read);
-                    }
-                    catch (Exception ex) when (ex is SecurityException || ex is IOException || ex is UnauthorizedAccessException)
-                    {
-                        MessageBox.Show(ex.Message);
-                    }
-                    using (fs)
+                    // 存在する場合ファイルを開く
+                    using (FileStream fs = OpenLogFileToRead())
                     if (null != fs)
                     {
                         // StreamReaderで1行ずつ読み込む
@@ -295,6 +286,24 @@ namespace Tokiroku
                 }
             }
             return inListList;
+        }
+
+        /// <summary>
+        /// Opens the log file for reading only. When it cannot be opened, the message is shown and
+        /// null is returned, which the readers treat like a missing file.
+        /// </summary>
+        private FileStream OpenLogFileToRead()
+        {
+            FileStream fs = null;
+            try
+            {
+                fs = new FileStream(myLogFilePath, FileMode.Open, FileAccess.Read);
+            }
+            catch (Exception ex) when (ex is SecurityException || ex is IOException || ex is UnauthorizedAccessException)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            return fs;
         }
 
         private static EnvClass.RegData ParseLogLineStr(string inLine)
@@ -334,17 +343,8 @@ namespace Tokiroku
             {
                 if (File.Exists(myLogFilePath))
                 {
-                    // 存在する場合ファイルを開く（読むだけ）。開けなければ知らせて、ファイルが無い時と同じにする
-                    FileStream fs = null;
-                    try
-                    {
-                        fs = new FileStream(myLogFilePath, FileMode.Open, FileAccess.Read);
-                    }
-                    catch (Exception ex) when (ex is SecurityException || ex is IOException || ex is UnauthorizedAccessException)
-                    {
-                        MessageBox.Show(ex.Message);
-                    }
-                    using (fs)
+                    // 存在する場合ファイルを開く
+                    using (FileStream fs = OpenLogFileToRead())
                     if (null != fs)
                     {
                         // StreamReaderで1行ずつ読み込む
