@@ -183,7 +183,7 @@ namespace Tokiroku
                             catch (IOException exc)
                             {
                                 string msg = exc.Message;
-                                MessageBox.Show(Resources.IoErrString1);
+                                MessageBox.Show(Resources.IoErrString);
                             }
                             finally
                             {
@@ -273,7 +273,7 @@ namespace Tokiroku
                                     List<string> itemList = new List<string>();
                                     MyDatePkg inDay = MyDatePkg.CreateFromInnerString(hitData.prevTime);
                                     string displayStr = inDay != null ? inDay.GetDisplayString() : string.Empty;
-                                    string displayIn = hitData.isChecked ? Resources.CheckInString5 : Resources.CheckOutString5;
+                                    string displayIn = hitData.isChecked ? Resources.CheckInString : Resources.CheckOutString;
                                     itemList.Add(displayStr);
                                     itemList.Add(displayIn);
                                     inListList.Add(itemList);

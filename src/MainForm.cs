@@ -95,12 +95,12 @@ namespace Tokiroku
                 MyDatePkg prevDate = MyDatePkg.CreateFromInnerString(myRegData.prevTime);
                 string prevStr = (null != prevDate) ? prevDate.GetDisplayString() : string.Empty;
                 stateLabel.Text = string.Format(Resources.CheckedInStateString, prevStr);
-                checkButton.Text = Resources.CheckOutString5;
+                checkButton.Text = Resources.CheckOutString;
             }
             else
             {
                 stateLabel.Text = Resources.CheckedOutStateString;
-                checkButton.Text = Resources.CheckInString5;
+                checkButton.Text = Resources.CheckInString;
             }
         }
     }

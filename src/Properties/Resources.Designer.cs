@@ -20,21 +20,21 @@ namespace Tokiroku.Properties {
             }
         }
         
-        internal static string IoErrString1 {
+        internal static string IoErrString {
             get {
-                return ResourceManager.GetString("IoErrString1");
+                return ResourceManager.GetString("IoErrString");
             }
         }
         
-        internal static string CheckInString5 {
+        internal static string CheckInString {
             get {
-                return ResourceManager.GetString("CheckInString5");
+                return ResourceManager.GetString("CheckInString");
             }
         }
         
-        internal static string CheckOutString5 {
+        internal static string CheckOutString {
             get {
-                return ResourceManager.GetString("CheckOutString5");
+                return ResourceManager.GetString("CheckOutString");
             }
         }
         
