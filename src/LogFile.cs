@@ -41,7 +41,7 @@ namespace Tokiroku
         public static LogFile CreateFromYMStr(string inYMStr)
         {
             LogFile obj = null;
-            if (!string.IsNullOrEmpty(inYMStr) && 6== inYMStr.Length)
+            if (!string.IsNullOrEmpty(inYMStr) && kFileNameHeadLen == inYMStr.Length)
             {
                 string logFileDirStr = GetLogFileDirStr();
                 if (null != logFileDirStr)
@@ -81,8 +81,7 @@ namespace Tokiroku
                 }
                 catch (Exception exc)
                 {
-                    string msg = exc.Message;
-                    MessageBox.Show(msg);
+                    MessageBox.Show(exc.Message);
                     saveDir = null;
                 }
             }
@@ -127,9 +126,9 @@ namespace Tokiroku
         {
             int num = 0;
             // ログファイルの年月を調べて、個々の書き込みベースクラスを生成する
-            if (null != inRegData && !string.IsNullOrEmpty(inRegData.prevTime) && inRegData.prevTime.Length > 6)
+            if (null != inRegData && !string.IsNullOrEmpty(inRegData.prevTime) && inRegData.prevTime.Length > kFileNameHeadLen)
             {
-                string ym = inRegData.prevTime.Substring(0, 6);
+                string ym = inRegData.prevTime.Substring(0, kFileNameHeadLen);
                 LogFile file = CreateFromYMStr(ym);
                 if (null != file)
                 {
@@ -180,9 +179,8 @@ namespace Tokiroku
                             {
                                 sw.WriteLine(lineStr);
                             }
-                            catch (IOException exc)
+                            catch (IOException)
                             {
-                                string msg = exc.Message;
                                 MessageBox.Show(Resources.IoErrString);
                             }
                             finally
@@ -585,12 +583,10 @@ namespace Tokiroku
                             {
                                 List<string> itemList = new List<string>();
                                 sumSpan = sumSpan.Add(logTimespan);
-                                string displayStr = dateStr;
+                                string displaySpan = GetTimeSpanStr(logTimespan);
 
-                                string displayIn = GetTimeSpanStr(logTimespan);
-
-                                itemList.Add(displayStr);
-                                itemList.Add(displayIn);
+                                itemList.Add(dateStr);
+                                itemList.Add(displaySpan);
                                 inListList.Add(itemList);
                             }
                             //初期化
@@ -604,12 +600,10 @@ namespace Tokiroku
                     {
                         List<string> itemList = new List<string>();
                         sumSpan = sumSpan.Add(logTimespan);
-                        string displayStr = dateStr;
+                        string displaySpan = GetTimeSpanStr(logTimespan);
 
-                        string displayIn = GetTimeSpanStr(logTimespan);
-
-                        itemList.Add(displayStr);
-                        itemList.Add(displayIn);
+                        itemList.Add(dateStr);
+                        itemList.Add(displaySpan);
                         inListList.Add(itemList);
                     }
                 }
