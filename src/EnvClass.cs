@@ -5,7 +5,7 @@ namespace Tokiroku
 {
     class EnvClass
     {
-        #region Const & Sttitic Values
+        #region Const & Static Values
         // レジストリキー（開始点）
         const string kSoftwareKeyName = @"Software";
         // カンパニー名
@@ -19,7 +19,7 @@ namespace Tokiroku
         /// </summary>
         const string kPrevTimeKey = "PrevTime";
         /// <summary>
-        /// パスワードの認証が通ったかを保存するためのキーの名前文字列
+        /// 出勤中かを保存するためのキーの名前文字列
         /// </summary>
         const string kIsCheckedKey = "IsChecked";
         /// <summary>
@@ -53,7 +53,7 @@ namespace Tokiroku
             /// </summary>
             public string prevTime = null;
             /// <summary>
-            /// 残り時間の認証に通っているか
+            /// 出勤中か
             /// </summary>
             public bool isChecked = false;
             /// <summary>
