@@ -370,8 +370,9 @@ namespace Tokiroku
                             while ((line = sr.ReadLine()) != null)
                             {
                                 EnvClass.RegData hitData = ParseLogLineStr(line);
+                                inDate = (null != hitData) ? MyDatePkg.CreateFromInnerString(hitData.prevTime) : null;
                                 // A line whose third field is not an inner time is skipped.
-                                if (hitData != null && null != MyDatePkg.CreateFromInnerString(hitData.prevTime))
+                                if (null != inDate)
                                 {
                                     if (isFirstItem)
                                     {
@@ -387,7 +388,6 @@ namespace Tokiroku
                                         isFirstItem = false;
                                     }
 
-                                    inDate = MyDatePkg.CreateFromInnerString(hitData.prevTime);
                                     if (checkedStatus)
                                     {
                                         // 出勤中のログを探す
